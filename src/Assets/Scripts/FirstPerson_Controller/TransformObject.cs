@@ -1,0 +1,66 @@
+using UnityEngine;
+using System.Collections;
+
+public class TransformObject : Interactable
+{
+    public Transformation transformation;
+    bool interacted = true;
+
+    public Vector3 transVector;
+    Vector3 orVector;
+
+    public float speed = 1f;
+
+    public enum Transformation { Movement, Rotation }
+
+    private void Awake()
+    {
+        switch(transformation)
+        {
+            case Transformation.Movement:
+                orVector = transform.position;
+                break;
+            case Transformation.Rotation:
+                orVector = transform.eulerAngles;
+                break;
+            default:
+                orVector = Vector3.zero;
+                break;
+        }
+        message = "E to Open";
+    }
+
+    public override void Interact()
+    {
+        StopAllCoroutines();
+        interacted = !interacted;
+        message = interacted ? "E to Open" : "E to Close";
+        UIManager.instance.SetPrompt(message);
+        StartCoroutine(PerformTransformation());
+    }
+
+    IEnumerator PerformTransformation()
+    {
+        float tParam = 0f;
+
+        Vector3 goalVector = orVector + transVector;
+        Vector3 startVector = transformation == Transformation.Movement ? transform.position : transform.eulerAngles;
+
+        while(tParam < 1f)
+        {
+            tParam += Time.deltaTime * speed;
+            Vector3 tempVector = interacted ? Vector3.Lerp(startVector, orVector, tParam) : Vector3.Lerp(startVector, goalVector, tParam);
+
+            switch(transformation)
+            {
+                case Transformation.Movement:
+                    transform.position = tempVector;
+                    break;
+                case Transformation.Rotation:
+                    transform.eulerAngles = tempVector;
+                    break;
+            }
+            yield return null;
+        }
+    }
+}
