@@ -66,8 +66,8 @@ public class InspectionSystem : MonoBehaviour
     }
     IEnumerator HandleItem()
     {
-        float xDeg = item.eulerAngles.x;
-        float yDeg = item.eulerAngles.y;
+        float xDeg = item.eulerAngles.y;
+        float yDeg = item.eulerAngles.x;
 
         float speed = 1f;
         float friction = 1f;

@@ -60,9 +60,13 @@ public class HorrorEventTrigger : MonoBehaviour {
 		collider = GetComponent<Collider>();
 	}
 
-	void OnTriggerEnter (Collider other)
+	void OnTriggerEnter (Collider other) { OnTrigger(other, Trigger.Enter); }
+	void OnTriggerExit (Collider other) { OnTrigger(other, Trigger.Exit); }
+	void OnTriggerStay (Collider other) { OnTrigger(other, Trigger.Stay); }
+
+	void OnTrigger (Collider other, Trigger type)
 	{
-		if(other.tag == "Player")
+		if(type == trigger && other.tag == "Player")
 		{
 			print("TRIGGERD");
 
