@@ -1,4 +1,4 @@
-// The host's part, which Unity plays in the game: builds the scene, plays it from typed commands, prints what is seen.
+// The host's part: builds the scene, plays it from typed commands, prints what is seen.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -51,7 +51,7 @@ public static class Game
 		canvas.AddComponent<UIManager>();
 		prompt = Make("Prompt", 0, 0, 0).AddComponent<Text>();
 		prompt.transform.SetParent(canvas.transform);
-		Door("Door", 0, 2, Transformation.Rotation, new Vector3(0, 90, 0));
+		Door("Door", 0, 2, Transformation.Rotation, new Vector3(0, -90, 0));
 		Door("Drawer", 2, 0, Transformation.Movement, new Vector3(-0.5f, 0, 0));
 		var item = Make("Item", -2, 1, 0);
 		item.transform.eulerAngles = new Vector3(0, 30, 0);
@@ -90,7 +90,7 @@ public static class Game
 			case "walk2": if (controller.enabled) player.transform.Translate(new Vector3(n[0], 0, n[1])); break;
 			case "wait1": frames = Math.Max(1, (int)Math.Round(n[0] / Time.fixedDeltaTime)); break;
 			case "inspector0": case "inspector2":
-				// Draws the zone's events as the inspector does, clicking at X,Y when they are given.
+				// Draws the zone's events as the inspector does, clicking at X,Y if given.
 				var events = new SerializedProperty("horrorEvents", () => zone.horrorEvents);
 				var label = new GUIContent("Horror Events");
 				var drawer = new HorrorEventsDrawer();

@@ -90,7 +90,7 @@ namespace UnityEngine
 	public record Coroutine(MonoBehaviour owner, IEnumerator routine)
 	{
 		internal float wake;
-		// Runs to the next yield; false once the routine ends.
+		// Runs to the next yield; false at the end.
 		internal bool Next()
 		{
 			if (!routine.MoveNext()) return false;
@@ -113,21 +113,16 @@ namespace UnityEngine
 
 	public class Rigidbody : Component
 	{
-		public float mass = 1;
-		public Vector3 velocity;
-		public void AddForce(Vector3 force) => velocity = (N.Vector3)velocity + (N.Vector3)force * Time.fixedDeltaTime / mass;
+		internal N.Vector3 velocity;
+		public void AddForce(Vector3 force) => velocity += (N.Vector3)force * Time.fixedDeltaTime;
 	}
 
-	public class Camera : Behaviour
-	{
-		public float fieldOfView = 60;
-		public static Camera main => Engine.All<Camera>().FirstOrDefault();
-	}
+	public class Camera : Behaviour { public static Camera main => Engine.All<Camera>().FirstOrDefault(); }
 
 	public class MeshRenderer : Component
 	{
 		public bool isVisible => N.Vector3.Dot(N.Vector3.Normalize((N.Vector3)transform.position - (N.Vector3)Camera.main.transform.position),
-			Camera.main.transform.forward) >= MathF.Cos(Camera.main.fieldOfView / 2 * Transform.Deg);
+			Camera.main.transform.forward) >= MathF.Cos(30 * Transform.Deg);
 	}
 
 	public record struct Ray(Vector3 origin, Vector3 direction);
@@ -136,7 +131,7 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		// The nearest box that the ray enters within the distance.
+		// The nearest box the ray enters within the distance.
 		public static bool Raycast(Ray ray, out RaycastHit hit, float distance)
 		{
 			hit = default;
@@ -195,7 +190,7 @@ namespace UnityEngine
 			var waiting = routines.ToList();
 			foreach (var b in All<MonoBehaviour>().FindAll(b => !b.awake)) { b.awake = true; b.Send("Awake"); }
 			foreach (var body in All<Rigidbody>())
-				body.transform.position = (N.Vector3)body.transform.position + (N.Vector3)body.velocity * deltaTime;
+				body.transform.position = (N.Vector3)body.transform.position + body.velocity * deltaTime;
 			Triggers();
 			foreach (var b in All<MonoBehaviour>().FindAll(b => b.enabled)) b.Send("Update");
 			foreach (var c in waiting.Where(c => routines.Contains(c) && Time.time >= c.wake))

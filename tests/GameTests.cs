@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 using static HorrorEventTrigger;
 
-// Plays the example's scene and commands; one class, so the static scene is never shared in parallel.
+// Plays the example; one class, so its static scene is never shared in parallel.
 public class GameTests
 {
 	readonly StringWriter output = new();
@@ -19,7 +19,7 @@ public class GameTests
 
 	static string Prompt => Game.prompt.text;
 
-	// What the last command printed.
+	// The last command's output.
 	string Do(params string[] commands)
 	{
 		foreach (var c in commands)
@@ -45,12 +45,13 @@ public class GameTests
 	{
 		Do("e");
 		Assert.Equal("E to Close", Prompt);
-		Assert.Contains("Door at (0.0, 1.0, 2.0) rotation (0.0, 90.0, 0.0)", Do("wait 1"));
+		Assert.Contains("Door at (0.0, 1.0, 2.0) rotation (0.0, 270.0, 0.0)", Do("wait 1"));
 		Do("turn 90");
 		Assert.Equal("E to Open", Prompt);
 		Assert.Contains("Drawer at (1.5, 1.0, 0.0)", Do("e", "wait 1"));
 		Assert.Contains("Drawer at (2.0, 1.0, 0.0)", Do("e", "wait 1"));
-		Assert.Contains("Door at (0.0, 1.0, 2.0) rotation (0.0, 0.0, 0.0)", Do("turn -90", "e", "wait 1"));
+		Assert.Contains("Door at (0.0, 1.0, 2.0) rotation (0.0, 316.8, 0.0)", Do("turn -90", "e", "wait 0.5"));
+		Assert.Contains("Door at (0.0, 1.0, 2.0) rotation (0.0, 0.0, 0.0)", Do("wait 0.5"));
 		Assert.Equal("E to Open", Prompt);
 	}
 
@@ -66,13 +67,14 @@ public class GameTests
 		Assert.Contains("Item at (-2.0, 1.0, 0.0) rotation (0.0, 30.0, 0.0)", back);
 		Do("wait 0");
 		Assert.Equal("E to Inspect", Prompt);
+		Assert.Contains("Item at (-2.0, 1.0, 0.0)", Do("e", "esc", "wait 1"));
 	}
 
 	[Fact]
 	public void HorrorZoneFiresOnceThePlayerLooksAway()
 	{
 		Assert.Contains("TRIGGERD", Do("walk 0 7"));
-		Assert.DoesNotContain("Turn around", Do("wait 2"));
+		Assert.DoesNotContain("Turn around", Do("walk 0 -7", "walk 0 7", "wait 2"));
 		Assert.Contains("Turn around", Do("turn 180"));
 		var state = Do("wait 1");
 		foreach (var effect in new[] { "Ghost at (0.0, 1.0, 4.0) rotation (0.0, 0.0, 0.0)\n", "Painting at (-2.0, 2.0, 6.0)",
@@ -89,7 +91,7 @@ public class GameTests
 		Assert.Contains("Ghost at (0.0, 1.0, 4.0) rotation (0.0, 0.0, 0.0)\n", Do("wait 0.2"));
 	}
 
-	// TRIGGERD counted on entering, staying, leaving and entering again, with once off.
+	// TRIGGERD counted on entering, staying, leaving and entering again.
 	[Theory]
 	[InlineData(Trigger.Enter, "1001")]
 	[InlineData(Trigger.Stay, "0100")]

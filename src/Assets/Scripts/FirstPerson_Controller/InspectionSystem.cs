@@ -57,7 +57,7 @@ public class InspectionSystem : MonoBehaviour
     {
         float tParam = 0f;
 
-        while (tParam < 1f)
+        while (tParam < 1f && inspecting)
         {
             tParam += Time.deltaTime * 3f;
             item.position = Vector3.Lerp(orPos, goalPos, tParam);

@@ -7,7 +7,7 @@ public class TransformObject : Interactable
     bool interacted = true;
 
     public Vector3 transVector;
-    Vector3 orVector;
+    Vector3 orVector, rotVector;
 
     public float speed = 1f;
 
@@ -21,7 +21,7 @@ public class TransformObject : Interactable
                 orVector = transform.position;
                 break;
             case Transformation.Rotation:
-                orVector = transform.eulerAngles;
+                orVector = rotVector = transform.eulerAngles;
                 break;
             default:
                 orVector = Vector3.zero;
@@ -44,7 +44,7 @@ public class TransformObject : Interactable
         float tParam = 0f;
 
         Vector3 goalVector = orVector + transVector;
-        Vector3 startVector = transformation == Transformation.Movement ? transform.position : transform.eulerAngles;
+        Vector3 startVector = transformation == Transformation.Movement ? transform.position : rotVector;
 
         while(tParam < 1f)
         {
@@ -57,7 +57,7 @@ public class TransformObject : Interactable
                     transform.position = tempVector;
                     break;
                 case Transformation.Rotation:
-                    transform.eulerAngles = tempVector;
+                    transform.eulerAngles = rotVector = tempVector;
                     break;
             }
             yield return null;

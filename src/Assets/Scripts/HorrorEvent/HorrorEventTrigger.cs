@@ -41,6 +41,7 @@ public class HorrorEventTrigger : MonoBehaviour {
 
 	private MeshRenderer meshRenderer;
 	private Collider collider;
+	private bool triggered;
 
 	public float delay;
 	public bool waitUntilUnseen = true;
@@ -66,8 +67,9 @@ public class HorrorEventTrigger : MonoBehaviour {
 
 	void OnTrigger (Collider other, Trigger type)
 	{
-		if(type == trigger && other.tag == "Player")
+		if(type == trigger && other.tag == "Player" && !(once && triggered))
 		{
+			triggered = true;
 			print("TRIGGERD");
 
 			StartCoroutine(CallEffects());
