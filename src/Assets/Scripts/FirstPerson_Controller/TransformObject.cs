@@ -4,7 +4,7 @@ using System.Collections;
 public class TransformObject : Interactable
 {
     public Transformation transformation;
-    bool interacted = true;
+    bool closed = true;
 
     public Vector3 transVector;
     Vector3 orVector, rotVector;
@@ -33,8 +33,8 @@ public class TransformObject : Interactable
     public override void Interact()
     {
         StopAllCoroutines();
-        interacted = !interacted;
-        message = interacted ? "E to Open" : "E to Close";
+        closed = !closed;
+        message = closed ? "E to Open" : "E to Close";
         UIManager.instance.SetPrompt(message);
         StartCoroutine(PerformTransformation());
     }
@@ -49,7 +49,7 @@ public class TransformObject : Interactable
         while(tParam < 1f)
         {
             tParam += Time.deltaTime * speed;
-            Vector3 tempVector = interacted ? Vector3.Lerp(startVector, orVector, tParam) : Vector3.Lerp(startVector, goalVector, tParam);
+            Vector3 tempVector = closed ? Vector3.Lerp(startVector, orVector, tParam) : Vector3.Lerp(startVector, goalVector, tParam);
 
             switch(transformation)
             {
