@@ -26,19 +26,19 @@ public class HorrorEventsDrawer : PropertyDrawer {
 		var groupProp = property.FindPropertyRelative("horrorEvents");
 		if (groupProp.arraySize > 0)
 		{
-			var effectRect = 0.2f * w; var targetRect = 0.2f * w; var vectorRect = 0.5f * w; var buttonRect = 0.1f * w;
+			var effectWidth = 0.2f * w; var targetWidth = 0.2f * w; var vectorWidth = 0.5f * w; var buttonWidth = 0.1f * w;
 			for (int i = 0; i < groupProp.arraySize; i++)
 			{
 				y += k_LineHeight + k_Spacing;
 				var element = groupProp.GetArrayElementAtIndex(i);
 				float controlX = x;
-				var effectRowRect = new Rect(controlX, y, effectRect, k_LineHeight);
-				controlX += effectRect;
-				var targetRowRect = new Rect(controlX, y, targetRect, k_LineHeight);
-				controlX += targetRect;
-				var vectorRowRect = new Rect(controlX, y, vectorRect, k_LineHeight);
-				controlX += vectorRect;
-				var buttonRowRect = new Rect(controlX, y, buttonRect, k_LineHeight);
+				var effectRowRect = new Rect(controlX, y, effectWidth, k_LineHeight);
+				controlX += effectWidth;
+				var targetRowRect = new Rect(controlX, y, targetWidth, k_LineHeight);
+				controlX += targetWidth;
+				var vectorRowRect = new Rect(controlX, y, vectorWidth, k_LineHeight);
+				controlX += vectorWidth;
+				var buttonRowRect = new Rect(controlX, y, buttonWidth, k_LineHeight);
 				EditorGUI.PropertyField(effectRowRect, element.FindPropertyRelative("horrorEffect"), GUIContent.none);
 				EditorGUI.PropertyField(targetRowRect, element.FindPropertyRelative("target"), GUIContent.none);
 				EditorGUI.PropertyField(vectorRowRect, element.FindPropertyRelative("vector"), GUIContent.none);
@@ -53,8 +53,8 @@ public class HorrorEventsDrawer : PropertyDrawer {
 		}
 
 		y += k_LineHeight + k_Spacing;
-		var buttonRowRect1 = new Rect((x + w - 120), y, 60, k_LineHeight);
-		if (GUI.Button(buttonRowRect1, "Add"))
+		var addButtonRect = new Rect((x + w - 120), y, 60, k_LineHeight);
+		if (GUI.Button(addButtonRect, "Add"))
 		{
 			groupProp.InsertArrayElementAtIndex(groupProp.arraySize);
 		}
