@@ -7,7 +7,7 @@ public class RaycastingScript : MonoBehaviour
     private void Update()
     {
         Ray ray = new Ray(transform.position, transform.forward);
-        RaycastHit hit = new RaycastHit();
+        RaycastHit hit;
 
         float raycastDist = 3f;
 
